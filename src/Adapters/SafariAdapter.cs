@@ -24,7 +24,7 @@ namespace CookieSpy.Client.Adapters
 			}
 			catch (InvalidFileFormatException)
 			{
-				throw new BrowserAdapterException(Resources.CookiesReadError);
+				throw new BrowserAdapterException(string.Format(Resources.CookiesReadError, BrowserUtils.GetSafariBinaryCookiesPath()));
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace CookieSpy.Client.Adapters
 
 			if (!File.Exists(cookiesFilePath))
 			{ 
-				throw new BrowserAdapterException(Resources.CookiesReadError);
+				throw new BrowserAdapterException(string.Format(Resources.CookiesReadError, cookiesFilePath));
 			}
 
 			XDocument document = XDocument.Load(cookiesFilePath);

@@ -218,7 +218,7 @@ namespace CookieSpy.Client.ViewModels {
             }
 
             if(this.HasRunningBrowser()) {
-                var warningModel = new WarningViewModel { Message = Resources.RunningBrowserPrompt };
+                var warningModel = new WarningViewModel { Message = string.Format(Resources.RunningBrowserPrompt, this.Name) };
                 var res = DialogService.ShowModalViewModel("CookieSpy", warningModel, true);
                 if(res == false) { return; }
 

@@ -187,7 +187,10 @@ namespace CookieSpy.Client.ViewModels
 
 		public CookieViewModel Clone()
 		{
-			return (CookieViewModel)this.MemberwiseClone();
+			// A new instance, so that the clone's changes notify its own listeners, not this one's.
+			CookieViewModel clone = new CookieViewModel { Cookie = Cookie };
+			clone.UpdateFrom(this);
+			return clone;
 		}
 	}
 

@@ -33,6 +33,7 @@ namespace CookieSpy.Client.ViewModels {
                 CreateBrowser(new ChromiumBaseAdapter("chrome", "Google Chrome", BrowserUtils.GetChromeCookiesPath()), BrowserUtils.GetChromeCookiesPath()),
                 CreateBrowser(new ChromiumAdapter(), BrowserUtils.GetChromiumCookiesPath()),
                 CreateBrowser(new SafariAdapter(), File.Exists(BrowserUtils.GetSafariBinaryCookiesPath()) ? BrowserUtils.GetSafariBinaryCookiesPath() : BrowserUtils.GetSafariXmlCookiesPath()),
+                CreateBrowser(new OperaAdapter(), BrowserUtils.GetOperaCookiesPath()),
                 CreateBrowser(new Maxton3Adapter(), BrowserUtils.GetMaxthon3GuestCookiesPath()),
             };
 

@@ -86,7 +86,7 @@ namespace CookieSpy.Client.Tests
 		OperaAdapter Write(IEnumerable<byte[]> records)
 		{
 			File.WriteAllBytes(path, records.SelectMany(x => x).ToArray());
-			return new OperaAdapter("Opera", "opera", path);
+			return new OperaAdapter("opera", "Opera", path);
 		}
 
 		[Fact]
@@ -121,7 +121,7 @@ namespace CookieSpy.Client.Tests
 			byte[] data = Records().Take(4).SelectMany(x => x).ToArray();
 			File.WriteAllBytes(path, data.Take(data.Length - 3).ToArray());
 
-			var error = Assert.Throws<BrowserAdapterException>(() => new OperaAdapter("Opera", "opera", path).GetCookies());
+			var error = Assert.Throws<BrowserAdapterException>(() => new OperaAdapter("opera", "Opera", path).GetCookies());
 			Assert.Contains(path, error.Message);
 		}
 	}

@@ -33,11 +33,11 @@ namespace CookieSpy.Client.Adapters
 		readonly string cookiesPath;
 
 		public OperaAdapter()
-			: this("Opera", "opera", BrowserUtils.GetOperaCookiesPath())
+			: this("opera", "Opera", BrowserUtils.GetOperaCookiesPath())
 		{
 		}
 
-		public OperaAdapter(string name, string processName, string cookiesPath)
+		public OperaAdapter(string processName, string name, string cookiesPath)
 			: base(name, processName)
 		{
 			this.cookiesPath = cookiesPath;

@@ -24,7 +24,7 @@ namespace CookieSpy.Client.ViewModels {
             foreach(var baseFolder in baseFolders) {
                 this.Add(browsers, baseFolder, "Portable Mozilla Firefox", path => new FirefoxAdapter("firefox", "Portable Mozilla Firefox", path),
                     "FirefoxPortable", "Data", "profile", "cookies.sqlite");
-                this.Add(browsers, baseFolder, "Portable Opera", path => new OperaAdapter("Portable Opera", "opera", path),
+                this.Add(browsers, baseFolder, "Portable Opera", path => new OperaAdapter("opera", "Portable Opera", path),
                     "OperaPortable", "Data", "profile", "cookies4.dat");
                 this.Add(browsers, baseFolder, "Portable Pale Moon", path => new FirefoxAdapter("palemoon", "Portable Pale Moon", path),
                     "PaleMoonPortable", "Data", "profile", "cookies.sqlite");

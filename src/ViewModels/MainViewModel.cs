@@ -34,6 +34,7 @@ namespace CookieSpy.Client.ViewModels {
                 CreateBrowser(new ChromiumAdapter(), BrowserUtils.GetChromiumCookiesPath()),
                 CreateBrowser(new SafariAdapter(), File.Exists(BrowserUtils.GetSafariBinaryCookiesPath()) ? BrowserUtils.GetSafariBinaryCookiesPath() : BrowserUtils.GetSafariXmlCookiesPath()),
                 CreateBrowser(new Maxton3Adapter(), BrowserUtils.GetMaxthon3GuestCookiesPath()),
+                CreateBrowser(new InternetExplorerAdapter(), BrowserUtils.GetInternetExplorerCookiesPathSafe()),
             };
 
             this.Browsers = new ObservableCollection<BrowserViewModel>();

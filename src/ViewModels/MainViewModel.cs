@@ -35,6 +35,7 @@ namespace CookieSpy.Client.ViewModels {
                 CreateBrowser(new SafariAdapter(), File.Exists(BrowserUtils.GetSafariBinaryCookiesPath()) ? BrowserUtils.GetSafariBinaryCookiesPath() : BrowserUtils.GetSafariXmlCookiesPath()),
                 CreateBrowser(new OperaAdapter(), BrowserUtils.GetOperaCookiesPath()),
                 CreateBrowser(new Maxton3Adapter(), BrowserUtils.GetMaxthon3GuestCookiesPath()),
+                CreateBrowser(new InternetExplorerAdapter(), BrowserUtils.GetInternetExplorerCookiesPathSafe()),
             };
 
             this.Browsers = new ObservableCollection<BrowserViewModel>();

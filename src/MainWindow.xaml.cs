@@ -1,11 +1,14 @@
 /*
  * Code-behind for the main window. It opens the settings button's context menu under the button on
  * click and selects the first tab once the window has loaded. A NullReferenceException raised
- * while the automation peer is created becomes no peer.
+ * while the automation peer is created becomes no peer. Typing in the toolbar's search box opens
+ * the search panel, and the panel's term box takes focus when the search asks for it.
  */
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
+using Common.Foundation.Focus;
 using CookieSpy.Client.ViewModels;
 
 namespace CookieSpy.Client
@@ -45,6 +48,41 @@ namespace CookieSpy.Client
 
 		private void Window_Loaded(object sender, RoutedEventArgs e) {
 			tabView.SelectedIndex = 0;
+		}
+
+		private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e) {
+			var oldViewModel = e.OldValue as MainViewModel;
+			if(oldViewModel != null) {
+				((IFocusMover)oldViewModel.Search).MoveFocus -= OnMoveFocus;
+			}
+
+			var newViewModel = e.NewValue as MainViewModel;
+			if(newViewModel != null) {
+				((IFocusMover)newViewModel.Search).MoveFocus += OnMoveFocus;
+			}
+		}
+
+		/// <summary>
+		/// Only the user's typing opens the panel; text the binding writes back does not.
+		/// </summary>
+		private void OnSearchBoxTextChanged(object sender, TextChangedEventArgs e) {
+			var viewModel = DataContext as MainViewModel;
+			if(viewModel != null && SearchBox.IsKeyboardFocused && !viewModel.Search.Visible) {
+				viewModel.Search.Visible = true;
+			}
+		}
+
+		/// <summary>
+		/// Focus stays in the toolbar's search box while the user types there. The panel has just
+		/// been made visible, so the term box is focused once layout has run.
+		/// </summary>
+		private void OnMoveFocus(object sender, MoveFocusEventArgs e) {
+			if(e.FocusedProperty == "QueryTerm" && !SearchBox.IsKeyboardFocused) {
+				Dispatcher.BeginInvoke(new Action(() => {
+					SearchTermBox.Focus();
+					SearchTermBox.SelectAll();
+				}), DispatcherPriority.Input);
+			}
 		}
 	}
 }

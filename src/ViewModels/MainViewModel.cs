@@ -53,6 +53,7 @@ namespace CookieSpy.Client.ViewModels {
 
             // Last, since it reads Browsers and SendFeedbackCommand.
             this.Browsers.Add(new AddNewBrowserViewModel(this));
+            this.SelectedBrowserIndex = 0;
         }
 
         public IList<BrowserViewModel> StandaloneBrowsers { get; private set; }

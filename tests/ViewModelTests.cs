@@ -100,8 +100,9 @@ namespace CookieSpy.Client.Tests
 			original.HasChanges = false;
 
 			CookieViewModel editable = original.Clone();
-			editable.HasChanges = false;
 			editable.IsEditable = true;
+			editable.HasChanges = false;
+			Assert.False(editable.HasChanges);
 			editable.Value = "new";
 
 			Assert.True(editable.HasChanges);

@@ -166,8 +166,8 @@ namespace CookieSpy.Client.ViewModels {
             CookieViewModel selectedCookie = this.CookiesInternal.SelectedCookies.FirstOrDefault();
             if(selectedCookie != null) {
                 CookieViewModel editableCookie = selectedCookie.Clone();
-                editableCookie.HasChanges = false;
                 editableCookie.IsEditable = this._browserAdapter.IsUpdateSupported;
+                editableCookie.HasChanges = false;
 
                 bool? result = DialogService.ShowModalViewModel(selectedCookie.Name, editableCookie, false);
                 if(result.GetValueOrDefault() == true) {

@@ -2,7 +2,7 @@ namespace CookieSpy.Client.SupportService {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="SupportService.ISupportService")]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="CookieSpy.Client.SupportService.ISupportService")]
     public interface ISupportService {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISupportService/CheckForUpdate", ReplyAction="http://tempuri.org/ISupportService/CheckForUpdateResponse")]

@@ -9,8 +9,6 @@ namespace CookieSpy.Client.Adapters
 {
 	public class FirefoxAdapter : SqLiteAdapterBase
 	{
-		static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
 		readonly string cookiesPath;
 
 		public FirefoxAdapter()
@@ -37,7 +35,7 @@ namespace CookieSpy.Client.Adapters
 		protected override long FromExpires(DateTime? expires)
 		{
 			if (!expires.HasValue) return 0;
-			return (long)(expires.Value.ToUniversalTime() - Epoch).TotalSeconds;
+			return new DateTimeOffset(expires.Value).ToUnixTimeSeconds();
 		}
 	}
 }

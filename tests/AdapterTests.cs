@@ -35,7 +35,7 @@ namespace CookieSpy.Client.Tests
 		{
 			string path = Path.Combine(folder, relativePath);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			SQLitePCL.Batteries_V2.Init();
+			SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3());
 			using (var connection = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
 			{
 				connection.Open();

@@ -22,7 +22,7 @@ namespace CookieSpy.Client.Adapters
 
 		static SqLiteAdapterBase()
 		{
-			SQLitePCL.Batteries_V2.Init();
+			SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3());
 		}
 
 		protected SqLiteAdapterBase(string name, string processName, string table, string hostColumn,

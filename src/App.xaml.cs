@@ -27,6 +27,8 @@ namespace CookieSpy.Client
 	/// </summary>
 	public partial class App : Application
 	{
+		private bool isNewInstanceId;
+
 		protected override void OnStartup(StartupEventArgs e) {
 			base.OnStartup(e);
 
@@ -71,7 +73,7 @@ namespace CookieSpy.Client
 		}
 
 		private string GetWelcomePageUrl() {
-			string key = string.IsNullOrEmpty(Settings.Default.InstanceID) ? "FirstRunWelcomePage" : "UpgradeWelcomePage";
+			string key = isNewInstanceId ? "FirstRunWelcomePage" : "UpgradeWelcomePage";
 			string template = ConfigurationManager.AppSettings[key];
 
 			if(!string.IsNullOrEmpty(template)) {
@@ -89,7 +91,7 @@ namespace CookieSpy.Client
 				try {
 					// The response is not read; a WebException is only written to debug output, so
 					// a failed ping never reaches the user.
-					request.GetResponse();
+					request.GetResponse().Close();
 				}
 				catch(WebException ex) {
 					Debug.WriteLine(ex, "Error");
@@ -119,6 +121,7 @@ namespace CookieSpy.Client
 				// same id for later runs.
 				Settings.Default.InstanceID = Guid.NewGuid().ToString("N");
 				Settings.Default.Save();
+				isNewInstanceId = true;
 			}
 		}
 

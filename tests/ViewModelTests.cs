@@ -43,6 +43,13 @@ namespace CookieSpy.Client.Tests
 			Assert.False(query.IsMatch("a.bc"));
 
 			Assert.True(new QueryViewModel { Term = "" }.IsMatch("anything"));
+
+			QueryViewModel clone = query.Clone();
+			clone.Term = "c.d";
+			Assert.True(clone.IsMatch("x c.d y"));
+			Assert.False(clone.IsMatch("x a.b y"));
+
+			Assert.Contains(new QueryViewModel { Term = "SID" }, new HashSet<QueryViewModel> { new QueryViewModel { Term = "sid" } });
 		}
 
 		[Fact]

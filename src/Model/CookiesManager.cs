@@ -78,14 +78,17 @@ namespace CookieSpy.Client.Model
 		}
 
 		private void OnGetKnownCookiesInfoCompleted(object sender, GetKnownCookiesInfoCompletedEventArgs e) {
+			SupportServiceClient client = (SupportServiceClient)sender;
 			try {
 				// Reading e.Result throws when the service call failed, so in that case the stored
 				// list stays as it was.
 				Settings.Default.KnownCookies = e.Result;
 				Settings.Default.Save();
+				client.Close();
 			}
 			catch(Exception ex) {
 				Debug.WriteLine("ERROR: OnGetKnownCookiesInfoCompleted: " + ex);
+				client.Abort();
 			}
 		}
 

@@ -378,6 +378,8 @@ namespace CookieSpy.Client.ViewModels {
         }
 
         private void OnRefreshCookies() {
+            if(this.IsBusy) return;
+
             this.CookiesInternal.Clear();
             this.StartLoadingCookies();
         }

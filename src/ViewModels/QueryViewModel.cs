@@ -19,7 +19,7 @@ namespace CookieSpy.Client.ViewModels {
 		public QueryViewModel() {
 			// Runs on every RaisePropertyChanged here, so a changed term or option never matches
 			// with a stale pattern.
-			PropertyChanged += (sender, e) => regex = null;
+			PropertyChanged += (sender, e) => ((QueryViewModel)sender).regex = null;
 		}
 
 		public string Term {
@@ -127,7 +127,7 @@ namespace CookieSpy.Client.ViewModels {
 		}
 
 		public override int GetHashCode() {
-			return (Term != null ? Term.GetHashCode() : 0)
+			return (Term != null ? StringComparer.CurrentCultureIgnoreCase.GetHashCode(Term) : 0)
 				^ ExaminePath.GetHashCode()
 				^ MatchCase.GetHashCode()
 				^ MatchWholeWord.GetHashCode();

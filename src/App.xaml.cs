@@ -17,6 +17,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using CookieSpy.Client.Helpers;
 using CookieSpy.Client.Properties;
+using CookieSpy.Client.Services;
 using CookieSpy.Client.ViewModels;
 using System.Deployment.Application;
 
@@ -40,7 +41,7 @@ namespace CookieSpy.Client
 			InitDebugHarness();
 
 			Action<object> runAsync = obj => {
-				if(isFristRun()) {
+				if(IsFirstRun()) {
 					OpenWelcomePage(); // async
 				}
 				Ping(); // async
@@ -49,14 +50,14 @@ namespace CookieSpy.Client
 			// the network wait don't hold up the window.
 			runAsync.BeginInvoke(null, null, null);
 
-			var mainWindow = new CookieSpy.Client.MainWindow();
-			var mainVm = new CookieSpy.Client.ViewModels.MainViewModel();
+			var mainWindow = new MainWindow();
+			var mainVm = new MainViewModel();
 			mainWindow.DataContext = mainVm;
 			mainVm.LoadCookies(); // async
 			mainWindow.Show();
 		}
 
-		private bool isFristRun() {
+		private bool IsFirstRun() {
 			// False for any run not installed through ClickOnce, so a plainly copied executable
 			// never opens the welcome page.
 			return ApplicationDeployment.IsNetworkDeployed && ApplicationDeployment.CurrentDeployment.IsFirstRun;
@@ -73,7 +74,7 @@ namespace CookieSpy.Client
 		}
 
 		private string GetWelcomePageUrl() {
-			string key = isNewInstanceId ? "FirstRunWelcomePage" : "UpgradeWelcomePage";
+			string key = isNewInstanceId ? AppSettingsKeyNames.FirstRunWelcomePage : AppSettingsKeyNames.UpgradeWelcomePage;
 			string template = ConfigurationManager.AppSettings[key];
 
 			if(!string.IsNullOrEmpty(template)) {
@@ -100,7 +101,7 @@ namespace CookieSpy.Client
 		}
 
 		private string GetPingUrl() {
-			string template = ConfigurationManager.AppSettings["PingUrlTemplate"];
+			string template = ConfigurationManager.AppSettings[AppSettingsKeyNames.PingUrlTemplate];
 			if(string.IsNullOrEmpty(template))
 				return null;
 
@@ -132,10 +133,10 @@ namespace CookieSpy.Client
 		/// </summary>
 		private void OnUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e) {
 			// Create the CrashViewModel and set its details
-			CrashViewModel VM = new CrashViewModel { Error = e.Exception.ToString() };
+			CrashViewModel viewModel = new CrashViewModel { Error = e.Exception.ToString() };
 
 			// Show dialog to user
-			bool? result = CookieSpy.Client.Services.DialogService.ShowModalViewModel(CookieSpy.Client.Properties.Resources.UnhandledException_Title, VM, true);
+			bool? result = DialogService.ShowModalViewModel(CookieSpy.Client.Properties.Resources.UnhandledException_Title, viewModel, true);
 
 			// Check result to see if the error will be persisted
 			if(result == true) {
@@ -144,10 +145,10 @@ namespace CookieSpy.Client
 				this.MainWindow.Hide();
 
 				// Report error with up-to-date information.
-				CookieSpy.Client.Services.ApplicationService.ReportError(VM.GetFinalErrorReport());
+				ApplicationService.ReportError(viewModel.GetFinalErrorReport());
 			}
 
-			// Make the excpetion handled, so the app will not crash
+			// Make the exception handled, so the app will not crash
 			e.Handled = true;
 
 			// Shutdown the app

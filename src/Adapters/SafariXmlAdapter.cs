@@ -43,7 +43,7 @@ namespace CookieSpy.Client.Adapters
 
 			foreach (XElement cookieElement in cookieElements)
 			{
-				// An unparsable date falls back to the current time through TryPareDate instead of
+				// An unparsable date falls back to the current time through TryParseDate instead of
 				// failing the cookie.
 				var expiresAsString = GetValueOf("Expires", cookieElement);
 
@@ -52,7 +52,7 @@ namespace CookieSpy.Client.Adapters
 					GetValueOf("Path", cookieElement),
 					GetValueOf("Name", cookieElement),
 					GetValueOf("Value", cookieElement),
-					expires: TryPareDate(expiresAsString));
+					expires: TryParseDate(expiresAsString));
 
 				// Cookies that CreateCookieSafe can't build come back null and are left out.
 				if (cookie != null)
@@ -172,7 +172,7 @@ namespace CookieSpy.Client.Adapters
 			return desiredValue.Value;
 		}
 
-		private DateTime TryPareDate(string value)
+		private DateTime TryParseDate(string value)
 		{
 			DateTime expected;
 			// Parsing uses the invariant culture, so the result does not depend on the user's

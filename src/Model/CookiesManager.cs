@@ -34,7 +34,7 @@ namespace CookieSpy.Client.Model
 			return this[browser.Name].Contains(GetKey(cookie));
 		}
 
-		public void SetProtection(BrowserAdapterBase browser, Cookie cookie, bool isProttected) {
+		public void SetProtection(BrowserAdapterBase browser, Cookie cookie, bool isProtected) {
 			// Try precondition 
 			if(browser == null) throw new ArgumentNullException("browser");
 			if(cookie == null) throw new ArgumentNullException("cookie");
@@ -47,26 +47,26 @@ namespace CookieSpy.Client.Model
 			// Removing first means that setting protection twice still leaves a single entry.
 			protection.Remove(key);
 
-			if(isProttected) {
+			if(isProtected) {
 				protection.Add(key);
 			}
 
-			cookie.IsProtected = isProttected;
+			cookie.IsProtected = isProtected;
 
 			// Settings store one flat string per cookie, for example "Chrome#.example.com./.sid";
 			// LoadProtectionData splits it at the first '#'.
 			string browserProtectedKey = browser.Name + "#" + key;
 
 			Settings.Default.ProtectedCookies.Remove(browserProtectedKey);
-			if(isProttected) {
+			if(isProtected) {
 				Settings.Default.ProtectedCookies.Add(browserProtectedKey);
 			}
 		}
 
 		public void LoadCookiesInfo() {
-			SupportServiceClient ssc = new SupportServiceClient();
-			ssc.GetKnownCookiesInfoCompleted += OnGetKnownCookiesInfoCompleted;
-			ssc.GetKnownCookiesInfoAsync(DateTime.MinValue);
+			SupportServiceClient client = new SupportServiceClient();
+			client.GetKnownCookiesInfoCompleted += OnGetKnownCookiesInfoCompleted;
+			client.GetKnownCookiesInfoAsync(DateTime.MinValue);
 		}
 
 		public CookieInfo GetCookieInfo(Cookie cookie) {

@@ -30,7 +30,7 @@ namespace CookieSpy.Client.Adapters
 
 		public override bool IsInstalled { get { return SpecificAdapter.IsInstalled; } }
 
-		protected override bool DeleteCookiesCore(CookieSpy.Client.Model.Cookie[] cookies)
+		protected override bool DeleteCookiesCore(Cookie[] cookies)
 		{
 			return SpecificAdapter.DeleteCookies(cookies);
 		}

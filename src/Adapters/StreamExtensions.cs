@@ -12,8 +12,7 @@ namespace CookieSpy.Client.Adapters {
         public static int ReadInt16(this Stream stream) {
             var buffer = new byte[2];
             if (buffer.Length == stream.Read(buffer, 0, buffer.Length)) {
-                var result = BigEndianBitUtils.ToInt16(buffer, 0);
-                return result;
+                return BigEndianBitUtils.ToInt16(buffer, 0);
             }
 
             throw new EndOfFileException();
@@ -25,8 +24,7 @@ namespace CookieSpy.Client.Adapters {
         public static UInt16 ReadUInt16(this Stream stream) {
             var buffer = new byte[2];
             if (buffer.Length == stream.Read(buffer, 0, buffer.Length)) {
-                UInt16 result = BigEndianBitUtils.ToUInt16(buffer, 0);
-                return result;
+                return BigEndianBitUtils.ToUInt16(buffer, 0);
             }
 
             throw new EndOfFileException();
@@ -38,8 +36,7 @@ namespace CookieSpy.Client.Adapters {
         public static UInt32 ReadUInt32(this Stream stream) {
             var buffer = new byte[4];
             if (buffer.Length == stream.Read(buffer, 0, buffer.Length)) {
-                UInt32 result = BigEndianBitUtils.ToUInt32(buffer, 0);
-                return result;
+                return BigEndianBitUtils.ToUInt32(buffer, 0);
             }
 
             throw new EndOfFileException();
@@ -67,8 +64,7 @@ namespace CookieSpy.Client.Adapters {
         public static int ReadInt32(this Stream stream) {
             var buffer = new byte[4];
             if (buffer.Length == stream.Read(buffer, 0, buffer.Length)) {
-                var result = BigEndianBitUtils.ToInt32(buffer, 0);
-                return result;
+                return BigEndianBitUtils.ToInt32(buffer, 0);
             }
 
             throw new EndOfFileException();
@@ -166,7 +162,7 @@ namespace CookieSpy.Client.Adapters {
                 case 2:
                     payloadLengthBytes = BigEndianBitUtils.GetBytes((UInt16)value);
                     break;
-                // 3-bytes lenght Id
+                // 3-bytes length Id
                 case 3:
                     throw new NotImplementedException();
                 // 4-bytes Length Id
@@ -182,11 +178,10 @@ namespace CookieSpy.Client.Adapters {
         /// Reads a string from the current stream.
         /// </summary>
         public static string ReadString(this Stream stream) {
-            var buffer = ReadInt16(stream);
-            byte[] sbuffer = new byte[buffer];
-            if (buffer == stream.Read(sbuffer, 0, buffer)) {
-                var result = Encoding.ASCII.GetChars(sbuffer);
-                return new string(result);
+            var length = ReadInt16(stream);
+            byte[] buffer = new byte[length];
+            if (length == stream.Read(buffer, 0, length)) {
+                return new string(Encoding.ASCII.GetChars(buffer));
             }
 
             throw new EndOfFileException();
@@ -196,34 +191,33 @@ namespace CookieSpy.Client.Adapters {
         /// Reads a Date from the current stream.
         /// </summary>
         public static DateTime ReadDate(this Stream stream) {
-            var buffer = ReadUInt16(stream);
-            var sbuffer = new byte[buffer];
-            if (buffer == stream.Read(sbuffer, 0, buffer)) {
+            var length = ReadUInt16(stream);
+            var buffer = new byte[length];
+            if (length == stream.Read(buffer, 0, length)) {
                 ulong uintData;
-                switch (buffer) {
+                switch (length) {
                     // Char (the date is not accurate)
                     case 1:
-                        uintData = BigEndianBitUtils.ToInt8(sbuffer, 0);
+                        uintData = BigEndianBitUtils.ToInt8(buffer, 0);
                         break;
                     // Signed Short (the date is not accurate)
                     case 2:
-                        uintData = BigEndianBitUtils.ToUInt16(sbuffer, 0);
+                        uintData = BigEndianBitUtils.ToUInt16(buffer, 0);
                         break;
                     case 3:
                         throw new NotImplementedException("3 bytes");
                     // The date is accurate.
                     case 4:
-                        uintData = BigEndianBitUtils.ToUInt32(sbuffer, 0);
+                        uintData = BigEndianBitUtils.ToUInt32(buffer, 0);
                         break;
                     case 8:
-                        uintData = BigEndianBitUtils.ToUInt64(sbuffer, 0);
+                        uintData = BigEndianBitUtils.ToUInt64(buffer, 0);
                         break;
                     default:
                         throw new NotImplementedException("More than 8 bytes");
                 }
 
-                var result = TimeUtils.FromUInt64(uintData);
-                return result;
+                return TimeUtils.FromUInt64(uintData);
             }
 
             throw new EndOfFileException();
@@ -231,10 +225,10 @@ namespace CookieSpy.Client.Adapters {
             
 
         public static byte[] ReadUnknown(this Stream stream) {
-            var buffer = ReadUInt16(stream);
-            var sbuffer = new byte[buffer];
-            if (buffer == stream.Read(sbuffer, 0, buffer)) {
-                return sbuffer;
+            var length = ReadUInt16(stream);
+            var buffer = new byte[length];
+            if (length == stream.Read(buffer, 0, length)) {
+                return buffer;
             }
 
             throw new EndOfFileException();
@@ -243,8 +237,7 @@ namespace CookieSpy.Client.Adapters {
         public static byte ReadInt8(this Stream stream) {
             var buffer = new byte[1];
             if (buffer.Length == stream.Read(buffer, 0, buffer.Length)) {
-                var result = BigEndianBitUtils.ToInt8(buffer, 0);
-                return result;
+                return BigEndianBitUtils.ToInt8(buffer, 0);
             }
 
             throw new EndOfFileException();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -151,13 +152,11 @@ namespace CookieSpy.Client.ViewModels {
         }
 
         public bool CanProtectCookies() {
-            var can = this.CookiesInternal.SelectedCookies.Any(x => !x.IsProtected);
-            return can;
+            return this.CookiesInternal.SelectedCookies.Any(x => !x.IsProtected);
         }
 
         public bool CanUnprotectCookies() {
-            var can = this.CookiesInternal.SelectedCookies.Any(x => x.IsProtected);
-            return can;
+            return this.CookiesInternal.SelectedCookies.Any(x => x.IsProtected);
         }
 
         private void ViewCookie() {
@@ -184,8 +183,7 @@ namespace CookieSpy.Client.ViewModels {
         }
 
         private bool CanViewCookie() {
-            var can = this.CookiesInternal.SelectedCount > 0;
-            return can;
+            return this.CookiesInternal.SelectedCount > 0;
         }
 
         private void DeleteCookies() {
@@ -205,8 +203,7 @@ namespace CookieSpy.Client.ViewModels {
             if(this.CookiesInternal.SelectedCount == 0) return false;
 
             if(this.CookiesInternal.SelectedCount == 1) {
-                var canDelete = !this.CookiesInternal.SelectedCookies[0].IsReadOnly;
-                return canDelete;
+                return !this.CookiesInternal.SelectedCookies[0].IsReadOnly;
             }
 
             return true;
@@ -291,8 +288,7 @@ namespace CookieSpy.Client.ViewModels {
         }
 
         private bool CanGetCookieInfo() {
-            var can = this.CookiesInternal.SelectedCount == 1;
-            return can;
+            return this.CookiesInternal.SelectedCount == 1;
         }
 
         private void GetCookieInfo() {
@@ -473,17 +469,17 @@ namespace CookieSpy.Client.ViewModels {
             this.mainViewModel = mainViewModel;
             this.IsNewItemPlaceholder = true;
 
-            this.StandaloneBrowsers = new System.Collections.ObjectModel.ObservableCollection<BrowserVisibilityViewModel>();
+            this.StandaloneBrowsers = new ObservableCollection<BrowserVisibilityViewModel>();
             this.InitStandaloneBrowsers();
-            this.PortableBrowsers = new System.Collections.ObjectModel.ObservableCollection<BrowserVisibilityViewModel>();
+            this.PortableBrowsers = new ObservableCollection<BrowserVisibilityViewModel>();
             this.InitPortableBrowsers();
 
             this.mainViewModel.Browsers.CollectionChanged += this.OnBrowsersCollectionChanged;
             this.SendFeedbackCommand = mainViewModel.SendFeedbackCommand;
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<BrowserVisibilityViewModel> StandaloneBrowsers { get; private set; }
-        public System.Collections.ObjectModel.ObservableCollection<BrowserVisibilityViewModel> PortableBrowsers { get; private set; }
+        public ObservableCollection<BrowserVisibilityViewModel> StandaloneBrowsers { get; private set; }
+        public ObservableCollection<BrowserVisibilityViewModel> PortableBrowsers { get; private set; }
         public bool NoStandaloneBrowsers { get { return !this.StandaloneBrowsers.Any(); } }
         public ICommand SendFeedbackCommand { get; private set; }
 
@@ -497,10 +493,8 @@ namespace CookieSpy.Client.ViewModels {
 
         private void InitStandaloneBrowsers() {
             foreach(var browser in this.mainViewModel.StandaloneBrowsers) {
-                var ignore = this.mainViewModel.Browsers.Contains(browser);
-                if(ignore) {
+                if(this.mainViewModel.Browsers.Contains(browser)) {
                     continue;
-
                 }
                 var handle = new BrowserVisibilityViewModel {
                     Name = browser.Name,
@@ -577,7 +571,7 @@ namespace CookieSpy.Client.ViewModels {
                         }
                     }
                     else {
-                        var msg = string.Format(Properties.Resources.NoPortableBrowsersFound, dialog.SelectedPath);
+                        var msg = string.Format(Resources.NoPortableBrowsersFound, dialog.SelectedPath);
                         DialogService.ShowMessage(msg);
                     }
                 }

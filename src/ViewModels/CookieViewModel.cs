@@ -253,8 +253,7 @@ namespace CookieSpy.Client.ViewModels
 
 		bool CanCopyCookie()
 		{
-			bool result = HasSelection;
-			return result;
+			return HasSelection;
 		}
 
 		void CopyCookies(CookieCopyMode mode)

@@ -66,7 +66,7 @@ namespace CookieSpy.Client.ViewModels
 			get { return AreDetailsVisible == false; }
 		}
 
-		// Declaram command-urile publice pe care le pot folosi elementele GUI
+		// The public commands that the view binds to
 		private ICommand _showDetailsCommand;
 		public ICommand ShowDetailsCommand
 		{

@@ -79,8 +79,7 @@ namespace CookieSpy.Client.ViewModels {
 		/// </summary>
 		public bool IsMatch(string input) {
 			if(HasTerm()) {
-				var r = GetRegex();
-				return r.IsMatch(input);
+				return GetRegex().IsMatch(input);
 			}
 			return true;
 		}

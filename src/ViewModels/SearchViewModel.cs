@@ -17,6 +17,8 @@ using Common.Foundation.Focus;
 namespace CookieSpy.Client.ViewModels {
 	public class SearchViewModel : ObservableObject, IFocusMover {
 		private QueryViewModel queryInternal;
+		private bool visible;
+		private BrowserViewModel browser;
 
 		public SearchViewModel() {
 			CloseCommand = new RelayCommand(() => Visible = false);
@@ -98,8 +100,6 @@ namespace CookieSpy.Client.ViewModels {
 			}
 		}
 
-		private bool visible { get; set; }
-
 		public BrowserViewModel Browser {
 			get {
 				return browser;
@@ -111,8 +111,6 @@ namespace CookieSpy.Client.ViewModels {
 				}
 			}
 		}
-
-		private BrowserViewModel browser { get; set; }
 
 		public ObservableCollection<ExamineOptionsInfo> ExamineOptionList { get; private set; }
 		public ICommand CloseCommand { get; private set; }

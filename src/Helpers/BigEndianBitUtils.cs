@@ -265,7 +265,7 @@ namespace CookieSpy.Client.Helpers
 		}
 
 		/// <summary>
-		/// Rurns on the flag (MSB of the value) in a given value.
+		/// Turns on the flag (MSB of the value) in a given value.
 		/// </summary>
 		/// <param name="value">
 		/// A value to be flagged.
